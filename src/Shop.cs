@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Shop : MonoBehaviour
+{
+    /// <summary>
+    /// The weapon kinds unlocked.
+    /// </summary>
+    public List<int> weaponUnlocked = new List<int>();
+}
