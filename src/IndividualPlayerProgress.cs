@@ -181,12 +181,12 @@ public class IndividualPlayerProgress : MonoBehaviour, IResetable, ILoadSave
 
     public void LoadData(DataToLoadSave data)
     {
-        // Slot order here must match SaveData; index 4 holds Health again, not another field.
+        // Slot order here must match SaveData.
         currentProgress.Damage = data.PIPArray[0];
         currentProgress.Health = data.PIPArray[1];
         currentProgress.Exp = data.PIPArray[2];
         currentProgress.Gold = data.PIPArray[3];
-        currentProgress.Health = data.PIPArray[4];
+        currentProgress.otherStats = data.PIPArray[4];
         currentProgress.Lvl = data.PIPArray[5];
     }
 
@@ -196,7 +196,7 @@ public class IndividualPlayerProgress : MonoBehaviour, IResetable, ILoadSave
         data.PIPArray[1] = currentProgress.Health;
         data.PIPArray[2] = currentProgress.Exp;
         data.PIPArray[3] = currentProgress.Gold;
-        data.PIPArray[4] = currentProgress.Health;
+        data.PIPArray[4] = currentProgress.otherStats;
         data.PIPArray[5] = currentProgress.Lvl;
     }
 }
