@@ -47,8 +47,6 @@ public static class Scene
         player.AddComponent<Animator>();
         player.AddComponent<AudioSource>();
         PlayerStats stats = player.AddComponent<PlayerStats>();
-        stats.damage = 5;
-        stats.currentHealth = 100;
         PlayerInventory inventory = player.AddComponent<PlayerInventory>();
         player.AddComponent<PlayerMovement>();
         player.AddComponent<IndividualPlayerProgress>();

@@ -44,7 +44,7 @@ namespace UnityEngine
         public static void Log(object message) => Console.WriteLine(message);
     }
 
-    public enum ForceMode2D { Force, Impulse }
+    public enum ForceMode2D { Impulse }
 
     public class Rigidbody2D : Component
     {
@@ -59,8 +59,8 @@ namespace UnityEngine
 
         public void MovePosition(Vector2 target) => position = target;
 
-        public void AddForce(Vector2 force, ForceMode2D mode) =>
-            velocity += force * ((mode == ForceMode2D.Impulse ? 1 : Time.deltaTime) / mass);
+        /// <summary>An impulse adds force / mass to the velocity at once.</summary>
+        public void AddForce(Vector2 force, ForceMode2D mode) => velocity += force * (1 / mass);
     }
 
     public class Collision2D
