@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 public class DataToLoadSave
 {
-    public int[] PIPArray = new int[6];
+    public int[] PIPArray = new int[7];
     public Item[] ListOfItems = new Item[16];
     public Item[] ListOfEquipment = new Item[3];
     public List<int> whichArtifacts = new List<int>();

@@ -188,6 +188,7 @@ public class IndividualPlayerProgress : MonoBehaviour, IResetable, ILoadSave
         currentProgress.Gold = data.PIPArray[3];
         currentProgress.otherStats = data.PIPArray[4];
         currentProgress.Lvl = data.PIPArray[5];
+        currentProgress.rarity = data.PIPArray[6];
     }
 
     public void SaveData(ref DataToLoadSave data)
@@ -198,5 +199,6 @@ public class IndividualPlayerProgress : MonoBehaviour, IResetable, ILoadSave
         data.PIPArray[3] = currentProgress.Gold;
         data.PIPArray[4] = currentProgress.otherStats;
         data.PIPArray[5] = currentProgress.Lvl;
+        data.PIPArray[6] = currentProgress.rarity;
     }
 }

@@ -413,7 +413,7 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave
             }
             else
             {
-                if (AlreadySearched.Contains(i) && itm.IsStackable())
+                if (AlreadySearched.Contains(i))
                 {
                     int stacks = 0;
                     foreach (int j in AlreadySearched)
@@ -422,10 +422,12 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave
                             stacks++;
                     }
 
-                    if (stacks < itm.stacks)
+                    if (stacks < itm.stacks && itm.itemType == ItemToCompair.itemType && itm.Availability == ItemToCompair.Availability)
                     {
                         return i;
                     }
+                    i++;
+                    continue;
                 }
 
                 if (itm.itemType == ItemToCompair.itemType &&itm.Availability == ItemToCompair.Availability)
@@ -687,6 +689,7 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave
         if (InventoryFull)
         {
             ItemWorldManager.Instance.SpawnItemWorld(item, transform.position);
+            return;
         }
 
         foreach (Item itm in ListOfItems)
@@ -720,7 +723,7 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave
     public void ChangeAtSlot(Item item, int SlotNumber, int oldSlotNumber, bool isEquipment, bool FromInventory, DragDrop dragDrop)
     {
         // Dropping a bag item onto its own slot does nothing.
-        if (FromInventory && SlotNumber == oldSlotNumber) { return; }
+        if (FromInventory && !isEquipment && SlotNumber == oldSlotNumber) { return; }
         
         if (ListOfItems[SlotNumber] == null)
         {
@@ -857,7 +860,10 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave
         {
             RemoveItemAtEquipmentSlot(SlotNumber, false);
             ListOfEquipment[SlotNumber] = item;
-            AddToInventoryAtSlot(temp, oldSlotNumber);
+            if (isEquipment)
+                ListOfEquipment[oldSlotNumber] = temp;
+            else
+                AddToInventoryAtSlot(temp, oldSlotNumber);
         }
 
         UiInventory.UpdateInventory();

@@ -52,6 +52,11 @@ public class InventoryTests : SceneTest
         inventory.AddItem(extra);
         Assert.DoesNotContain(extra, Bag);
         Assert.Equal((extra, player.transform.position), (World.Single().item, World.Single().transform.position));
+
+        inventory.RemoveItemAtSlot(15, false);
+        inventory.AddItem(new Head(1, 0, 0));
+        Assert.Null(Bag[15]);
+        Assert.Equal(2, World.Length);
     }
 
     [Fact]
@@ -142,6 +147,9 @@ public class InventoryTests : SceneTest
         inventory.ChangeAtSlot(weapon, 2, 1, true, true, null);
         Assert.Same(other, Bag[2]);
         Assert.Same(weapon, Worn[1]);
+        inventory.ChangeAtSlot(weapon, 1, 1, true, true, null);
+        Assert.Same(weapon, Bag[1]);
+        Assert.Null(Worn[1]);
     }
 
     [Fact]
@@ -174,6 +182,8 @@ public class InventoryTests : SceneTest
         inventory.ChangeAtEquipmentSlot(second, 0, 4, false, true, null);
         Assert.Same(second, Worn[0]);
         Assert.Null(Bag[4]);
+        inventory.ChangeAtEquipmentSlot(second, 1, 0, true, true, null);
+        Assert.Equal((second, third, null), (Worn[1], Worn[0], Bag[0]));
     }
 
     [Fact]
@@ -232,8 +242,10 @@ public class InventoryTests : SceneTest
 
         Assert.Equal(1, inventory.containsItem(Potion()));
         Assert.Equal(-1, inventory.containsItem(new ChestPlate(1, 0, 0)));
-        Assert.Equal(1, inventory.containsItem(new ChestPlate(1, 0, 0), new List<int> { 1 }));
-        Assert.Equal(-1, inventory.containsItem(new ChestPlate(1, 0, 0), new List<int> { 1, 1 }));
+        Assert.Equal(1, inventory.containsItem(Potion(), new List<int> { 1 }));
+        Assert.Equal(-1, inventory.containsItem(new ChestPlate(1, 0, 0), new List<int> { 1 }));
+        Assert.Equal(-1, inventory.containsItem(Potion(), new List<int> { 1, 1 }));
+        Assert.Equal(-1, inventory.containsItem(new Head(1, 0, 0), new List<int> { 0 }));
         Assert.Equal(2, inventory.containsItemEquip(new Weapon(9, 0, 2, 0)));
         Assert.Equal(-1, inventory.containsItemEquip(new Head(1, 0, 0)));
     }

@@ -121,6 +121,12 @@ public class MovementTests : SceneTest
         Collide(catcher, "StopsSpear");
         Scene.Run(10);
         Assert.Equal(0.308f, Position.x, 3);
+
+        player.transform.position = new Vector3(0, 5);
+        movement.autoMove(1, new Vector2(1, 0));
+        Scene.Run(10);
+        Assert.Equal(0.28f, Position.x, 3);
+        Assert.Equal(5f, Position.y, 3);
     }
 
     [Fact]
