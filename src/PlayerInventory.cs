@@ -422,12 +422,11 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave
                             stacks++;
                     }
 
-                    if (stacks < itm.stacks && itm.itemType == ItemToCompair.itemType && itm.Availability == ItemToCompair.Availability)
+                    if (stacks >= itm.stacks)
                     {
-                        return i;
+                        i++;
+                        continue;
                     }
-                    i++;
-                    continue;
                 }
 
                 if (itm.itemType == ItemToCompair.itemType &&itm.Availability == ItemToCompair.Availability)
