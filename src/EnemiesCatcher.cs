@@ -7,9 +7,9 @@ public class EnemiesCatcher : MonoBehaviour
 
     private void OnCollisionEnter2D(Collision2D col)
     {
-        string collidertag = col.transform.tag;
+        string colliderTag = col.transform.tag;
 
-        if (collidertag == "Collision" || collidertag == "StopsSpear")
+        if (colliderTag == "Collision" || colliderTag == "StopsSpear")
         { hitAwall?.Invoke(); }
     }
 }

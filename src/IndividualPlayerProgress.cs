@@ -149,7 +149,7 @@ public class IndividualPlayerProgress : MonoBehaviour, IResetable, ILoadSave
             }
         }
 
-        foreach (Item item in ItemWorldManager.Instance.GetALlItemsInWorld())
+        foreach (Item item in ItemWorldManager.Instance.GetAllItemsInWorld())
         {
             if (item != null)
             {

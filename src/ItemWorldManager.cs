@@ -20,7 +20,7 @@ public class ItemWorldManager : MonoBehaviour
         itemWorld.AddComponent<ItemWorld>().item = item;
     }
 
-    public Item[] GetALlItemsInWorld()
+    public Item[] GetAllItemsInWorld()
     {
         return FindObjectsOfType<ItemWorld>().Select(lying => lying.item).ToArray();
     }

@@ -116,9 +116,9 @@ public class PlayerMovement : MonoBehaviour, ILoadSave
 
     private void OnCollisionEnter2D(Collision2D col)
     {
-        string colllidertag = col.transform.tag;
+        string colliderTag = col.transform.tag;
 
-        if(colllidertag == "Collision" || colllidertag =="StopsSpear")
+        if(colliderTag == "Collision" || colliderTag =="StopsSpear")
         { onWallHit?.Invoke(); }
     }
 

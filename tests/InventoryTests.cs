@@ -276,7 +276,7 @@ public class InventoryTests : SceneTest
         Scene.Run(60);
         Assert.Equal(0, movement.moveLock);
         Assert.Contains("Done...", log.ToString());
-        return ItemWorldManager.Instance.GetALlItemsInWorld().ToList();
+        return ItemWorldManager.Instance.GetAllItemsInWorld().ToList();
     }
 
     [Fact]
