@@ -3,8 +3,6 @@ using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
-using Object = System.Object;
-using Random = System.Random;
 
 /// <summary>
 /// Holds 16 bag slots, 3 equipment slots and the artifact list, and moves items between bag,
