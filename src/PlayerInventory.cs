@@ -520,7 +520,7 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave
 
         if (whithEquip)
         {
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < ListOfEquipment.Length; i++)
             {
                 ListOfEquipment[i] = null;
             }
@@ -872,12 +872,12 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave
     /// </summary>
     public void LoadData(DataToLoadSave data)
     {
-        for(int i = 0; i < 16; i++)
+        for(int i = 0; i < ListOfItems.Length; i++)
         {
             ListOfItems[i] = data.ListOfItems[i];
         }
 
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < ListOfEquipment.Length; i++)
         {
             ListOfEquipment[i] = data.ListOfEquipment[i];
         }
@@ -906,12 +906,12 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave
 
         }
 
-        for (int i = 0; i < 16; i++)
+        for (int i = 0; i < ListOfItems.Length; i++)
         {
             data.ListOfItems[i] = ListOfItems[i];
         }
 
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < ListOfEquipment.Length; i++)
         {
             data.ListOfEquipment[i] = ListOfEquipment[i];
         }
