@@ -105,26 +105,23 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave
         if (UnityEngine.Random.Range(0, 10) == 8)
         {
             Item itm = new Item { itemType = Item.Itemtype.Healthpot, Rarity = 1 };
-            Vector2 center2 = transform.position;
-            Vector2 pos2 = RandomCircle(center2, radius);
-            ItemWorldManager.Instance.SpawnItemWorld(itm, pos2);
+            Vector2 potionPos = RandomCircle(transform.position, radius);
+            ItemWorldManager.Instance.SpawnItemWorld(itm, potionPos);
         }
 
         // Range(0, 5) == 2 gives a collectable in about 1 of 5 steps.
         if (UnityEngine.Random.Range(0, 5) == 2)
         {
             
-            Item HoldItem = new Item { itemType = Item.Itemtype.ItemNull };
             int collectableItemsRandom = UnityEngine.Random.Range(0, LootManager.instance.collectableItems.Count);
-            HoldItem = LootManager.instance.collectableItems[collectableItemsRandom];
+            Item HoldItem = LootManager.instance.collectableItems[collectableItemsRandom];
              if(HoldItem.itemType == Item.Itemtype.ChestMod)
             {
                 HoldItem.SetItem(Item.Itemtype.ChestMod);
             }
-            Vector2 center = transform.position;
-            Vector2 pos = RandomCircle(center, radius);
+            Vector2 collectablePos = RandomCircle(transform.position, radius);
             if(HoldItem.itemType != Item.Itemtype.ItemNull)
-                ItemWorldManager.Instance.SpawnItemWorld(HoldItem, pos);
+                ItemWorldManager.Instance.SpawnItemWorld(HoldItem, collectablePos);
             else
             {
                 Debug.Log(collectableItemsRandom);
@@ -132,8 +129,7 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave
         }
 
        
-        Vector2 center3 = transform.position;
-        Vector2 pos3 = RandomCircle(center3, radius);
+        Vector2 gearPos = RandomCircle(transform.position, radius);
         // Range(0, 101) gives 0 to 100; the later checks overwrite earlier ones, so the highest
         // threshold passed wins.
         int randomRarityChance = UnityEngine.Random.Range(0, 101);
@@ -198,16 +194,15 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave
         switch (randomItem)
         {
             case 0:
-                ItemWorldManager.Instance.SpawnItemWorld(new Head(actualLvl, 0, Rarity), pos3);
+                ItemWorldManager.Instance.SpawnItemWorld(new Head(actualLvl, 0, Rarity), gearPos);
                 break;
                 case 1:
-                ItemWorldManager.Instance.SpawnItemWorld(new ChestPlate(actualLvl, 0, Rarity), pos3);
+                ItemWorldManager.Instance.SpawnItemWorld(new ChestPlate(actualLvl, 0, Rarity), gearPos);
                 break;
                 case 2:
-                ItemWorldManager.Instance.SpawnItemWorld(new Weapon(actualLvl, 0, Shop.weaponUnlocked[UnityEngine.Random.Range(0, Shop.weaponUnlocked.Count)], Rarity), pos3);
+                ItemWorldManager.Instance.SpawnItemWorld(new Weapon(actualLvl, 0, Shop.weaponUnlocked[UnityEngine.Random.Range(0, Shop.weaponUnlocked.Count)], Rarity), gearPos);
                 break;
         }
-        int HowMuchOverall = counter + 1;
 
         float newRadius = radius;
         // The radius grows by 0.05 on counters 0, 4, 8 and so on, spreading later drops outward.
@@ -216,7 +211,7 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave
             newRadius += 0.05f;
         }
 
-        StartCoroutine(lootbagItemSpawner(lvl, HowMuchOverall, howMuch,newRadius));
+        StartCoroutine(lootbagItemSpawner(lvl, counter + 1, howMuch,newRadius));
     }
 
     public void RemoveSpecificItem(Item it)
@@ -287,9 +282,8 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave
         {
             if (arti.whichArtifact == whichOne)
             {
-                ColorAssets assets = ColorAssets.Instance;
                 arti.count++;
-                TextFeedback.Instance.InitFeedback(1, arti.getName(), stats.gameObject, true, false, assets.UpgradedColor);
+                TextFeedback.Instance.InitFeedback(1, arti.getName(), stats.gameObject, true, false, ColorAssets.Instance.UpgradedColor);
                 return;
             }
         }
@@ -881,12 +875,12 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave
         {
             ListOfEquipment[i] = data.ListOfEquipment[i];
         }
-        int counter2 = 0;
+        int counter = 0;
         foreach (int x in data.whichArtifacts)
         {
-            addArtifactForLoad(x, data.artifactsCount[counter2]);
+            addArtifactForLoad(x, data.artifactsCount[counter]);
 
-            counter2++;
+            counter++;
 
         }
         data.whichArtifacts.Clear();
