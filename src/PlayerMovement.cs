@@ -124,8 +124,7 @@ public class PlayerMovement : MonoBehaviour, ILoadSave
 
     public void autoMove(float time, Vector2 dir)
     {
-        autoMoveVector.x = dir.x;
-        autoMoveVector.y = dir.y;
+        autoMoveVector = dir;
         StartCoroutine(AutoMoveTimer(time));
     }
 
