@@ -390,8 +390,8 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave
     }
 
     /// <summary>
-    /// Slots listed in AlreadySearched count as taken once per listing; a stackable slot is
-    /// returned again only while those listings stay below its stack count.
+    /// Slots listed in AlreadySearched count as taken once per listing; a listed slot is returned
+    /// again only while those listings stay below its stack count.
     /// </summary>
     public int containsItem(Item ItemToCompair, List<int> AlreadySearched)
     {
